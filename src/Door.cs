@@ -151,6 +151,7 @@ public class Door : MonoBehaviour
             // to StartOpenDoor and EndOpenDoor.
             if (isLocked)
             {
+                Singleton<LevelManager>.Instance.CurrentDoor = gameObject;
                 Singleton<LevelManager>.Instance.ShowInstruction(5);
 
                 GetComponentInChildren<Camera>().enabled = true;

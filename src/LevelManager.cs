@@ -225,8 +225,6 @@ public class LevelManager : Singleton<LevelManager>
                 }
 
                 hileInstrucetionpanel();
-                // SendEvent has an empty body, so the numbered event calls have no effect at
-                // present.
                 SendEvent(18);
                 adManager.Instance.ShowAd();
             }
@@ -513,6 +511,7 @@ public class LevelManager : Singleton<LevelManager>
         adManager.Instance.LoadAd(true);
         hileInstrucetionpanel();
         isPlayerAlive = false;
+        IsGameOver = true;
         CallTogglePause(true);
         Singleton<ReferanceManager>.instance.playerControles.SetActive(false);
         Singleton<ReferanceManager>.instance.minimapParent.SetActive(false);
@@ -1063,6 +1062,7 @@ public class LevelManager : Singleton<LevelManager>
 
     public void SendEvent(int s)
     {
+        Firebase.Analytics.FirebaseAnalytics.LogEvent(s.ToString());
     }
 
     public void CurrentActionOnCar(GameObject obj,bool canPutItems)

@@ -29,6 +29,7 @@ public class PlayerDetection : MonoBehaviour
             if (transform.name == "PlayerDetectionSuperMarkeet")
             {
                 Singleton<LevelManager>.Instance.isPlayerInRangeOfSupperMarkeet = true;
+                Singleton<LevelManager>.Instance.isPlayerInMarkeet = true;
                 if (GetComponent<AlramSoundPosition>())
                 {
                     GetComponent<AlramSoundPosition>().SetAlramSoundPosition();
@@ -72,6 +73,7 @@ public class PlayerDetection : MonoBehaviour
             if (transform.name == "PlayerDetectionSuperMarkeet")
             {
                 Singleton<LevelManager>.Instance.isPlayerInRangeOfSupperMarkeet = false;
+                Singleton<LevelManager>.Instance.isPlayerInMarkeet = false;
             }
 
             if (transform.name == "PlayerDetectionGarage")
