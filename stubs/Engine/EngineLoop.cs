@@ -33,6 +33,14 @@ namespace UnityEngine
         /// </summary>
         public static readonly List<Exception> Errors = new List<Exception>();
 
+        /// <summary>
+        /// Every object of the loaded scene, inactive ones too.
+        /// </summary>
+        public static IEnumerable<GameObject> SceneObjects
+        {
+            get { return objects.ToList(); }
+        }
+
         public static void RegisterScene(int buildIndex, Action build)
         {
             builders[buildIndex] = build;

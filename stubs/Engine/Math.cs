@@ -92,6 +92,8 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
         }
+
+        public override string ToString() => string.Format("({0:F2}, {1:F2})", x, y);
     }
 
     [Serializable]

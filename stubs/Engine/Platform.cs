@@ -25,7 +25,13 @@ namespace UnityEngine
         /// <summary>
         /// Settable by the host and the tests; by default a folder in the user's local data.
         /// </summary>
-        public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Assembly-CSharp");
+        public static string persistentDataPath
+        {
+            get { return Directory.CreateDirectory(dataPath).FullName; }
+            set { dataPath = value; }
+        }
+
+        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Assembly-CSharp");
 
         /// <summary>
         /// Settable by the host and the tests; by default the machine's own network state.
@@ -76,7 +82,6 @@ namespace UnityEngine
         {
             Load();
             values[key] = value;
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllLines(FilePath, values.Select(p => p.Key + "=" + p.Value));
         }
     }
