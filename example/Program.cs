@@ -67,39 +67,47 @@ public static class Program
     }
 
     /// <summary>
-    /// Calls the method, public or not, on the first component that has one whose parameters the
+    /// Calls the method, public or not, on each component that has one whose parameters the
     /// arguments can be read as, as SendMessage, a button or an animation event would.
     /// </summary>
     static bool Call(GameObject target, string method, string[] args)
     {
+        bool called = false;
         foreach (Component component in target.GetComponents<Component>())
         {
-            for (Type type = component.GetType(); type != null; type = type.BaseType)
+            MethodInfo m = null;
+            object[] values = null;
+            for (Type type = component.GetType(); type != null && m == null; type = type.BaseType)
             {
-                foreach (MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(m => m.Name == method))
+                foreach (MethodInfo candidate in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(c => c.Name == method))
                 {
-                    object[] values = Read(m.GetParameters(), args);
-                    if (values == null)
+                    values = Read(candidate.GetParameters(), args);
+                    if (values != null)
                     {
-                        continue;
+                        m = candidate;
+                        break;
                     }
-                    try
-                    {
-                        object result = m.Invoke(component, values);
-                        if (m.ReturnType != typeof(void))
-                        {
-                            Console.WriteLine(method + " returned " + Format(result));
-                        }
-                    }
-                    catch (TargetInvocationException e)
-                    {
-                        Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
-                    }
-                    return true;
                 }
             }
+            if (m == null)
+            {
+                continue;
+            }
+            called = true;
+            try
+            {
+                object result = m.Invoke(component, values);
+                if (m.ReturnType != typeof(void))
+                {
+                    Console.WriteLine(method + " returned " + Format(result));
+                }
+            }
+            catch (TargetInvocationException e)
+            {
+                Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+            }
         }
-        return false;
+        return called;
     }
 
     static object[] Read(ParameterInfo[] parameters, string[] args)
