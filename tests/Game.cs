@@ -40,9 +40,9 @@ public sealed class Game : IDisposable
         }
     }
 
-    public void Wait(float seconds)
+    public void Wait(float seconds, float frame = 1f / 30f)
     {
-        EngineLoop.Run(seconds);
+        EngineLoop.Run(seconds, frame);
     }
 
     public GameObject this[string name]

@@ -14,7 +14,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public string method;
-            public float due;
+            public double due;
         }
 
         static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
@@ -110,7 +110,7 @@ namespace UnityEngine
             }
             frame++;
             Time.deltaTime = dt * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.now += Time.deltaTime;
 
             List<MonoBehaviour> behaviours = ActiveComponents().OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
             foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
@@ -126,7 +126,7 @@ namespace UnityEngine
             {
                 c.Tick();
             }
-            foreach (PendingInvoke i in invokes.Where(i => i.due <= Time.time).ToList())
+            foreach (PendingInvoke i in invokes.Where(i => i.due <= Time.now + Time.epsilon).ToList())
             {
                 invokes.Remove(i);
                 if (!i.owner.destroyed)
@@ -252,9 +252,18 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time;
+        /// <summary>
+        /// Kept in double, so that waits of whole seconds end on the frame they are due.
+        /// </summary>
+        internal static double now;
+        internal const double epsilon = 1e-6;
         public static float deltaTime;
         public static float timeScale = 1f;
+
+        public static float time
+        {
+            get { return (float)now; }
+        }
     }
 
     public class WaitForSeconds
@@ -271,12 +280,12 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        float resumeAt;
+        double resumeAt;
         int resumeFrame;
 
         internal bool Ready()
         {
-            return !owner.destroyed && EngineLoop.frame >= resumeFrame && Time.time >= resumeAt;
+            return !owner.destroyed && EngineLoop.frame >= resumeFrame && Time.now + Time.epsilon >= resumeAt;
         }
 
         internal void Advance()
@@ -297,7 +306,7 @@ namespace UnityEngine
                 return;
             }
             resumeFrame = EngineLoop.frame + 1;
-            resumeAt = routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0f;
+            resumeAt = routine.Current is WaitForSeconds wait ? Time.now + wait.seconds : 0;
         }
     }
 
