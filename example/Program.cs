@@ -104,6 +104,7 @@ public static class Program
             }
             catch (TargetInvocationException e)
             {
+                EngineLoop.Errors.Add(e.InnerException);
                 Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
             }
         }
