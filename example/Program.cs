@@ -37,9 +37,9 @@ public static class Program
     public static void Execute(string line)
     {
         string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-        if (words[0] == "wait" && words.Length == 2)
+        if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
         {
-            EngineLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+            EngineLoop.Run(seconds);
             return;
         }
         GameObject target = Find(words.Length > 1 ? words[words[0] == "show" ? 1 : 0] : null);
@@ -165,8 +165,8 @@ public static class Program
         }
         if (type == typeof(Vector3))
         {
-            float[] xyz = arg.Split(',').Select(s => float.Parse(s, number, culture)).ToArray();
-            return new Vector3(xyz[0], xyz[1], xyz[2]);
+            float[] xyz = arg.Split(',').Select(s => float.TryParse(s, number, culture, out float f) ? f : float.NaN).ToArray();
+            return xyz.Length == 3 && !xyz.Any(float.IsNaN) ? new Vector3(xyz[0], xyz[1], xyz[2]) : (object)null;
         }
         GameObject other = Find(arg);
         if (other == null)
@@ -200,7 +200,7 @@ public static class Program
     /// </summary>
     public static void Show(GameObject target)
     {
-        Console.WriteLine(target.name + " active=" + target.activeSelf + " at " + target.transform.position);
+        Console.WriteLine(target.name + " active=" + target.activeSelf + " at " + target.transform.position + " turned " + target.transform.localRotation.eulerAngles);
         foreach (Text text in target.GetComponentsInChildren<Text>())
         {
             Console.WriteLine("  text: " + text.text);

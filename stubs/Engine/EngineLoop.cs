@@ -170,6 +170,10 @@ namespace UnityEngine
 
         internal static void ActivityChanged(GameObject root, bool nowActive)
         {
+            if (building)
+            {
+                return;
+            }
             foreach (GameObject g in GameObject.Tree(root, false).ToList())
             {
                 foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())

@@ -75,11 +75,6 @@ namespace UnityEngine
             return EngineLoop.ActiveComponents().FirstOrDefault(type.IsInstanceOfType);
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return EngineLoop.ActiveComponents().OfType<T>().FirstOrDefault();
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return EngineLoop.ActiveComponents().OfType<T>().ToArray();
@@ -93,7 +88,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
         public GameObject(string name = "New Game Object")
         {
@@ -335,11 +329,6 @@ namespace UnityEngine
             EngineLoop.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
         }
 
-        public void CancelInvoke()
-        {
-            EngineLoop.invokes.RemoveAll(i => i.owner == this);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Coroutine c = new Coroutine { owner = this, routine = routine };
@@ -435,12 +424,6 @@ namespace UnityEngine
         {
             get { return parentTransform is null ? localRotation : parentTransform.rotation * localRotation; }
             set { localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 forward
