@@ -98,11 +98,6 @@ namespace UnityEngine
             EngineLoop.objects.Add(this);
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeSelf
         {
             get { return active; }
