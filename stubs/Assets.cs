@@ -67,7 +67,7 @@ public static class PlayAudioAtPos
     /// <summary>
     /// Plays the clip from a new object at the position.
     /// </summary>
-    public static AudioSource PlayClipAt(AudioClip clip, Vector3 position, float volume, float blend, float pitch, float minDistance, float maxDistance)
+    public static void PlayClipAt(AudioClip clip, Vector3 position, float volume, float blend, float pitch, float minDistance, float maxDistance)
     {
         GameObject sound = new GameObject("One shot audio");
         sound.transform.position = position;
@@ -75,7 +75,6 @@ public static class PlayAudioAtPos
         source.clip = clip;
         source.maxDistance = maxDistance;
         source.Play();
-        return source;
     }
 }
 

@@ -59,19 +59,14 @@ namespace UnityEngine
     {
         public Collision(GameObject other, Vector3 relativeVelocity)
         {
-            gameObject = other;
+            transform = other.transform;
             this.relativeVelocity = relativeVelocity;
             contacts = new[] { new ContactPoint { point = other.transform.position } };
         }
 
-        public GameObject gameObject { get; }
+        public Transform transform { get; }
         public Vector3 relativeVelocity { get; }
         public ContactPoint[] contacts { get; }
-
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
     }
 
     public enum CameraClearFlags
@@ -154,11 +149,8 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
     }
 
