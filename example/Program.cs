@@ -1,7 +1,7 @@
 // The start: plays the engine's part on the stand-in. It builds the scenes, loads the first one and
 // passes the player's input, the triggers and the animation events to the scripts, one command a
 // line from standard input:
-//   OBJECT METHOD [ARGS...]   call METHOD on the named object's components
+//   OBJECT METHOD [ARGS...]   call METHOD on the named active object's components
 //   wait SECONDS              run that much game time
 //   show OBJECT               print the object's state
 using System;
@@ -51,6 +51,11 @@ public static class Program
         if (words[0] == "show")
         {
             Show(target);
+            return;
+        }
+        if (!target.activeInHierarchy)
+        {
+            Console.WriteLine("inactive object: " + line);
             return;
         }
         if (!Call(target, words[1], words.Skip(2).ToArray()))
@@ -200,7 +205,7 @@ public static class Program
     /// </summary>
     public static void Show(GameObject target)
     {
-        Console.WriteLine(target.name + " active=" + target.activeSelf + " at " + target.transform.position + " turned " + target.transform.localRotation.eulerAngles);
+        Console.WriteLine(target.name + " active=" + target.activeSelf + " at " + target.transform.position + " turned " + target.transform.localRotation.eulerAngles + " scaled " + target.transform.localScale);
         foreach (Text text in target.GetComponentsInChildren<Text>())
         {
             Console.WriteLine("  text: " + text.text);

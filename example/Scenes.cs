@@ -92,8 +92,8 @@ public static class Scenes
         r.handsWithBox = Make("handsWithBox", player, active: false);
         r.handsWithHackingDevice = Make("handsWithHackingDevice", player, active: false);
         r.HackingDevice = Make<SkinnedMeshRenderer>("HackingDevice", r.handsWithHackingDevice).gameObject;
-        r.playerWeapon = Make<PlayerWeapons>("playerWeapon", player).gameObject;
-        r.playerWeaponsParent = Make("playerWeaponsParent", player);
+        r.playerWeaponsParent = Make<PlayerWeapons>("playerWeaponsParent", player).gameObject;
+        r.playerWeapon = r.playerWeaponsParent;
         Make("Crowbar", r.playerWeaponsParent, active: false);
         Make("FlashLight", r.playerWeaponsParent, active: false);
         r.playerCharactorModel = Make("playerCharactorModel", player, active: false);
@@ -231,8 +231,8 @@ public static class Scenes
         // The house for sale.
         r.PlayerHouse = Make("PlayerHouse", null, -30, 0);
         HouseDoor("PlayerHouseDoor", 0).transform.SetParent(r.PlayerHouse.transform);
-        Make<PlayerDetection>("WoodZone", r.PlayerHouse).tag = "Wood";
         r.HouseBuyBanner = Make("HouseBuyBanner", r.PlayerHouse);
+        Make<PlayerDetection>("WoodZone", r.HouseBuyBanner).tag = "Wood";
 
         // The garage and its hacking device.
         GameObject garage = Make("Garage", null, 0, -30);

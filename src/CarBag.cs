@@ -13,11 +13,29 @@ public class CarBag : MonoBehaviour
     public bool isPlaceEmpty = true;
 
     /// <summary>
-    /// Using the seat opens its pick panel when it holds something, else its drop panel.
+    /// Using the seat opens its pick panel when it holds something, else its drop panel; a hint
+    /// instead while the hands hold a large item, when a bag would meet a carried bag, or when
+    /// there is nothing to drop.
     /// </summary>
     public void PickUpItem()
     {
-        Singleton<LevelManager>.Instance.CurrentActionOnCar(gameObject, !isPlaceEmpty);
+        StealManager steal = Singleton<StealManager>.Instance;
+        if (!steal.isShownItemPlaceEmpty)
+        {
+            Singleton<LevelManager>.Instance.ShowInstruction(18);
+        }
+        else if (isBag && !isPlaceEmpty && steal.isPlayerHaveBag)
+        {
+            Singleton<LevelManager>.Instance.ShowInstruction(20);
+        }
+        else if (isPlaceEmpty && !steal.isPlayerHaveBag && !steal.isPlayerHoldCarBox)
+        {
+            Singleton<LevelManager>.Instance.ShowInstruction(21);
+        }
+        else
+        {
+            Singleton<LevelManager>.Instance.CurrentActionOnCar(gameObject, !isPlaceEmpty);
+        }
     }
 
     public void changeTextures()

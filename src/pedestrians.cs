@@ -35,9 +35,6 @@ public class pedestrians : MonoBehaviour
         // setDestination fail.
         pointsRange = WavePointParent.transform.childCount;
         isWalking = true;
-        // One coroutine instance is kept; once it has finished, starting it again does nothing, so
-        // the suspicion check runs only on the first sighting.
-        co = CheckIsSuspecious();
 
     }
 
@@ -107,6 +104,7 @@ public class pedestrians : MonoBehaviour
     public void PlayerInview()
     {
         isPlayerInVew = true;
+        co = CheckIsSuspecious();
         StartCoroutine(co);
     }
     public void PlayerNotInview()

@@ -25,6 +25,8 @@ public class GameTests
             Assert.Equal(0, game.Money);
             Assert.True(game["PlayerHouseDoor"].CompareTag("Usable"));
             Assert.False(game["HouseBuyBanner"].activeSelf);
+            game.Do("WoodZone OnTriggerEnter Player");
+            Assert.False(game["HouseBuyBtn"].activeSelf);
             Assert.Contains("19", Firebase.Analytics.FirebaseAnalytics.Logged);
         }
     }

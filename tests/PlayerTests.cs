@@ -156,12 +156,13 @@ public class PlayerTests
 
             game.Do("LevelManager SelectWeapon 1");
             Assert.True(game.Level.isPlayerHaveCrowbar);
-            Assert.Equal(1, game.Get<PlayerWeapons>("playerWeapon").currentWeapon);
+            Assert.False(game["FlashLight"].activeSelf);
+            Assert.True(game["Crowbar"].activeSelf);
 
             game.Do("LevelManager SelectWeapon 1");
             game.Wait(1.1f);
             Assert.False(game.Level.isWeaponHold);
-            Assert.Equal(0, game.Get<PlayerWeapons>("playerWeapon").currentWeapon);
+            Assert.False(game["Crowbar"].activeSelf);
             Assert.True(game["playerArms"].activeSelf);
 
             game.Do("bag3 PickUpItem", "LevelManager pickBox", "LevelManager SelectWeapon 1");

@@ -139,12 +139,21 @@ public class StealingTests
     {
         using (Game game = new Game())
         {
-            game.Do("bag1 PickUpItem");
+            game.Do("bag5 PickUpItem");
+            Assert.Equal("You don't have something to drop.", game.Hint);
+            Assert.False(game["DropPannel"].activeSelf);
+            game.Do("TV PickUpItem", "bag1 PickUpItem");
+            Assert.Equal("Put item in the trunk or drop before Pick or Drop up the Bag.", game.Hint);
+            Assert.False(game["pickPannel"].activeSelf);
+
+            game.Do("carTrunkPlace PickUpItem", "bag1 PickUpItem");
             Assert.True(game["pickPannel"].activeSelf);
             game.Do("LevelManager pickBag");
             Assert.True(game.Steal.isPlayerHaveBag);
             Assert.False(game["bag1"].transform.GetChild(0).gameObject.activeSelf);
             Assert.True(game.Get<CarBag>("bag1").isPlaceEmpty);
+            game.Do("bag2 PickUpItem");
+            Assert.Equal("Drop your existing bag on empty seat in the car and pick empty one.", game.Hint);
 
             game.Do("bag5 PickUpItem");
             Assert.True(game["DropPannel"].activeSelf);

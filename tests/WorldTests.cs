@@ -76,6 +76,11 @@ public class WorldTests
     {
         using (Game game = new Game())
         {
+            game.Do("Pedestrian PlayerInview");
+            game.Wait(1.1f);
+            Assert.False(game.Get<PoliceCar>("PoliceCar").isPadistarianKilled);
+
+            // A later sighting is checked anew.
             game.Do("LockedDoor PickUpItem", "LevelManager OnPointerDownForLOckOpen", "Pedestrian PlayerInview");
             game.Wait(1.1f);
             Assert.Equal("pedestrian caught you red-handedly.", game.Hint);

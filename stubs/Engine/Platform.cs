@@ -31,7 +31,7 @@ namespace UnityEngine
             set { dataPath = value; }
         }
 
-        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Assembly-CSharp");
+        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Assembly-CSharp");
 
         /// <summary>
         /// Settable by the host and the tests; by default the machine's own network state.
