@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -260,7 +259,7 @@ public class StealManager : Singleton<StealManager>
             {
                 return;
             }
-            PutBack(data.itemsInBag0, data.itemsInBag1, data.itemsInBag2, data.itemsCarBox, data.itemsCarTrunk, null, data.allStoleCash, data.allSoldItems);
+            PutBack(data.itemsInBag0, data.itemsInBag1, data.itemsInBag2, data.itemsCarBox, data.itemsCarTrunk, new List<string>(), data.allStoleCash, data.allSoldItems);
             PutBack(data.playerPosition, data.playerCarPosition, data.playerCarPRotation, data.cash, data.isHouseBaught, data.currentBag, data.isPlayerHaveBag, false);
             // The older format has no box flags: the box stays where the level put it.
             PutBack(s[0], data.bg1Number, data.isBg0NumberOn, HoldsBox(s[0]));
@@ -342,12 +341,15 @@ public class StealManager : Singleton<StealManager>
     List<StealableItem> Find(List<string> uniqueKeys)
     {
         List<StealableItem> found = new List<StealableItem>();
-        foreach (string uniqueKey in uniqueKeys ?? new List<string>())
+        foreach (string uniqueKey in uniqueKeys)
         {
-            StealableItem item = Singleton<ReferanceManager>.Instance.stealableItem.FirstOrDefault(s => s.uniqueKey == uniqueKey);
-            if (item != null)
+            foreach (StealableItem item in Singleton<ReferanceManager>.Instance.stealableItem)
             {
-                found.Add(item);
+                if (item.uniqueKey == uniqueKey)
+                {
+                    found.Add(item);
+                    break;
+                }
             }
         }
         return found;
@@ -357,7 +359,12 @@ public class StealManager : Singleton<StealManager>
     {
         ReferanceManager references = Singleton<ReferanceManager>.Instance;
         GameObject[] seats = { references.bag1, references.bag2, references.bag3, references.bag4, references.bag5, references.bag6 };
-        return seats.Select(seat => seat.GetComponent<CarBag>()).ToArray();
+        CarBag[] s = new CarBag[seats.Length];
+        for (int i = 0; i < seats.Length; i++)
+        {
+            s[i] = seats[i].GetComponent<CarBag>();
+        }
+        return s;
     }
 
     static bool HoldsBag(CarBag seat)
@@ -390,10 +397,13 @@ public class StealManager : Singleton<StealManager>
     int Sell(Dictionary<int, Item> place)
     {
         int cash = 0;
-        foreach (GameObject item in place.Values.SelectMany(stack => stack.items))
+        foreach (Item stack in place.Values)
         {
-            cash += item.GetComponent<StealableItem>().price;
-            allSoldItems.Add(item.GetComponent<StealableItem>().uniqueKey);
+            foreach (GameObject item in stack.items)
+            {
+                cash += item.GetComponent<StealableItem>().price;
+                allSoldItems.Add(item.GetComponent<StealableItem>().uniqueKey);
+            }
         }
         place.Clear();
         return cash;
@@ -418,6 +428,11 @@ public class StealManager : Singleton<StealManager>
 
     static int Count(Dictionary<int, Item> place)
     {
-        return place.Values.Sum(stack => stack.items.Count);
+        int count = 0;
+        foreach (Item stack in place.Values)
+        {
+            count += stack.items.Count;
+        }
+        return count;
     }
 }

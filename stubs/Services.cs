@@ -7,12 +7,10 @@ public class adManager
 {
     public static adManager Instance { get; } = new adManager();
 
-    public int loaded;
     public int shown;
 
     public void LoadAd(bool value)
     {
-        loaded++;
         Console.WriteLine("ad loaded");
     }
 

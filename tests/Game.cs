@@ -21,6 +21,7 @@ public sealed class Game : IDisposable
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Time.timeScale = 1;
         EngineLoop.Errors.Clear();
+        Firebase.Analytics.FirebaseAnalytics.Logged.Clear();
         Scenes.Register();
         Load(scene);
     }

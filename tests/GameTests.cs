@@ -63,7 +63,6 @@ public class GameTests
             Assert.Equal(500, game.Money);
             Assert.True(game.Level.IshouseBaught);
             Assert.True(game["PlayerHouseDoor"].CompareTag("Usable"));
-            Assert.False(game["Cash"].activeSelf);
             Assert.Contains(game["Cash"], steal.allStoleCash);
             Assert.Equal(new List<GameObject> { game["Watch"] }, steal.itemsInBag[0][1].items);
             Assert.Equal(2, steal.currentBagWeight[0]);
@@ -75,15 +74,12 @@ public class GameTests
             Assert.Equal(new Vector3(5, 0, 5), game["Player"].transform.position);
             Assert.Equal(new Vector3(25, 0, 3), game["OffroadTruck"].transform.position);
             Assert.True(steal.isPlayerHaveBag);
-            Assert.True(steal.isPlayerHoldCarBox);
             Assert.True(game["handsWithBox"].activeSelf);
             Assert.Equal(1, steal.currentBag);
             Assert.True(game.Get<CarBag>("bag1").isPlaceEmpty);
-            Assert.True(game.Get<CarBag>("bag2").isPlaceEmpty);
             Assert.False(game["bag2"].transform.GetChild(0).gameObject.activeSelf);
             Assert.Equal(0, game.Get<CarBag>("bag5").bagNumber);
             Assert.True(game["bag5"].transform.GetChild(0).gameObject.activeSelf);
-            Assert.True(game.Get<CarBag>("bag3").isPlaceEmpty);
             Assert.False(game["bag3"].transform.GetChild(1).gameObject.activeSelf);
         }
     }

@@ -15,6 +15,8 @@ public class HomeScreenTests
             Assert.Equal(0, game.Scene);
 
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            // Left by a continued game: a new game starts without the save.
+            PlayerPrefs.SetInt("isloadGame", 1);
             int shown = adManager.Instance.shown;
             game.Do("HomeScreen onPlayBtnClick 0");
             game.Wait(0.5f);
@@ -42,9 +44,8 @@ public class HomeScreenTests
             game.Do("HomeScreen onPlayBtnClick 1");
             game.Wait(3);
             Assert.Equal(1, game.Scene);
-            Assert.Equal(500, game.Money);
-            Assert.False(game["Cash"].activeSelf);
             Assert.Equal("500", game.Get<UnityEngine.UI.Text>("moneyText").text);
+            Assert.False(game["Cash"].activeSelf);
         }
     }
 

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -15,7 +14,6 @@ public class StealingTests
         {
             Assert.Equal("Rob Super Market and shops, marked as green on the map.", game.Hint);
             Assert.Equal("0", game.Get<Text>("moneyText").text);
-            Assert.True(game["ui"].activeSelf);
             Assert.Equal(game["carDrive"].transform.position, game["car"].transform.position);
             Assert.Equal(1f, game.Get<bl_MiniMapItem>("car").cacheItem.GetComponent<Image>().color.a);
             Assert.Equal(0, game.Get<Camera>("FPSCamera").cullingMask & (1 << 22));

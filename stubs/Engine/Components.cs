@@ -8,21 +8,16 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-
-        public virtual Bounds bounds
-        {
-            get { return new Bounds(transform.position, Vector3.zero); }
-        }
     }
 
+    /// <summary>
+    /// A unit box about the object's position, scaled with it.
+    /// </summary>
     public class BoxCollider : Collider
     {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
-
-        public override Bounds bounds
+        public Bounds bounds
         {
-            get { return new Bounds(transform.position + center, Vector3.Scale(size, transform.lossyScale)); }
+            get { return new Bounds(transform.position, transform.lossyScale); }
         }
     }
 
@@ -71,10 +66,9 @@ namespace UnityEngine
 
     public enum CameraClearFlags
     {
-        Skybox = 1,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
+        Skybox,
+        SolidColor,
+        Nothing
     }
 
     public class Camera : Behaviour
@@ -95,7 +89,6 @@ namespace UnityEngine
 
     public enum AudioRolloffMode
     {
-        Logarithmic,
         Linear
     }
 

@@ -63,14 +63,8 @@ namespace UnityEngine
             coroutines.Clear();
             activeScene = buildIndex;
             building = true;
-            try
-            {
-                builders[buildIndex]();
-            }
-            finally
-            {
-                building = false;
-            }
+            builders[buildIndex]();
+            building = false;
             foreach (GameObject g in objects.Where(o => o.transform.parent is null).ToList())
             {
                 if (g.activeInHierarchy)

@@ -4,7 +4,6 @@ using System;
 
 namespace UnityEngine
 {
-    [Serializable]
     public struct Vector3
     {
         public float x, y, z;
@@ -81,7 +80,6 @@ namespace UnityEngine
         }
     }
 
-    [Serializable]
     public struct Vector2
     {
         public float x, y;
@@ -95,7 +93,6 @@ namespace UnityEngine
         public override string ToString() => string.Format("({0:F2}, {1:F2})", x, y);
     }
 
-    [Serializable]
     public struct Quaternion
     {
         public float x, y, z, w;
@@ -213,11 +210,8 @@ namespace UnityEngine
             float sz = (float)Math.Sqrt(1 + f.z - r.x - u.y) * 2;
             return new Quaternion((f.x + r.z) / sz, (f.y + u.z) / sz, sz / 4, (r.y - u.x) / sz);
         }
-
-        public override string ToString() => string.Format("({0:F3}, {1:F3}, {2:F3}, {3:F3})", x, y, z, w);
     }
 
-    [Serializable]
     public struct Color
     {
         public float r, g, b, a;

@@ -85,11 +85,10 @@ namespace UnityEngine.AI
         public Vector3 destination;
         bool hasPath;
 
-        public bool SetDestination(Vector3 target)
+        public void SetDestination(Vector3 target)
         {
             destination = target;
             hasPath = true;
-            return true;
         }
 
         internal override void Tick()

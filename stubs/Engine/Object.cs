@@ -89,7 +89,7 @@ namespace UnityEngine
         public Transform transform { get; }
         public string tag { get; set; } = "Untagged";
 
-        public GameObject(string name = "New Game Object")
+        public GameObject(string name)
         {
             this.name = name;
             transform = new Transform();
@@ -229,7 +229,6 @@ namespace UnityEngine
         public override string name
         {
             get { return gameObject.name; }
-            set { gameObject.name = value; }
         }
 
         public string tag
@@ -324,12 +323,11 @@ namespace UnityEngine
             EngineLoop.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
         }
 
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine)
         {
             Coroutine c = new Coroutine { owner = this, routine = routine };
             EngineLoop.coroutines.Add(c);
             c.Advance();
-            return c;
         }
 
         public void StopCoroutine(IEnumerator routine)
@@ -350,7 +348,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         public Transform root
