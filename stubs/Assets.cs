@@ -50,16 +50,13 @@ public class FPSRigidBodyWalker : MonoBehaviour
 }
 
 /// <summary>
-/// Keeps the chosen weapon and shows it in hand: 0 is none, weapon 1 is the first child (the
-/// crowbar); the other children are hidden.
+/// Shows the chosen weapon in hand: 0 is none, weapon 1 is the first child (the crowbar); the
+/// other children are hidden.
 /// </summary>
 public class PlayerWeapons : MonoBehaviour
 {
-    public int currentWeapon;
-
     public void selectWeaponLocal(int index)
     {
-        currentWeapon = index;
         for (int i = 0; i < transform.childCount; i++)
         {
             transform.GetChild(i).gameObject.SetActive(i == index - 1);

@@ -147,11 +147,7 @@ namespace UnityEngine
         }
     }
 
-    public class Texture : Object
-    {
-    }
-
-    public class Texture2D : Texture
+    public class Texture2D : Object
     {
     }
 
@@ -161,14 +157,14 @@ namespace UnityEngine
 
     public class Material
     {
-        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+        readonly Dictionary<string, Texture2D> textures = new Dictionary<string, Texture2D>();
 
-        public void SetTexture(string name, Texture value) => textures[name] = value;
+        public void SetTexture(string name, Texture2D value) => textures[name] = value;
 
         public override string ToString()
         {
             List<string> all = new List<string>();
-            foreach (KeyValuePair<string, Texture> t in textures)
+            foreach (KeyValuePair<string, Texture2D> t in textures)
             {
                 all.Add(t.Key + "=" + t.Value.name);
             }
