@@ -68,7 +68,7 @@ public class Grany : Charactor
 
 
 
-        if (timeForIdelState <= Time.time || !isNormalIdel)
+        if (timeForIdelState <= Time.time)
         {
             // A disabled child collider marks the end of a look-up, which resumes wandering and
             // re-enables detection.
@@ -128,9 +128,8 @@ public class Grany : Charactor
 
             if (charactorStates == CharactorStates.Wondering)
             {
-                // Only the Z gap is checked, so arrival means being within 2 units along Z,
-                // whatever the X distance.
-                float test = transform.position.z - target.transform.position.z;
+                // Arrival means being within 2 units of the waypoint.
+                float test = Vector3.Distance(transform.position, target.transform.position);
                 test = test * test;
                 if (test <= 4f)
                 {

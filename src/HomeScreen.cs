@@ -140,7 +140,7 @@ public class HomeScreen : MonoBehaviour
 
             // When gameLoad is set, activation is never released here, so the load waits for
             // endVideo.
-            if (!gameLoad && asyncLoad.progress >= 0.9f)
+            if (!gameLoad && asyncLoad.progress >= 0.9f && !asyncLoad.allowSceneActivation)
             {
 
 

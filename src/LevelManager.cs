@@ -861,7 +861,7 @@ public class LevelManager : Singleton<LevelManager>
         lastSendTimeForAlarmTimmer = TotalTime;
        
 
-        // Police travel time is the distance to the nearer car divided by the NavMeshAgent speed.
+        // Police travel time is the distance to the nearer car divided by that car's agent speed.
         // For example, 300 units at speed 15 gives 20 s.
         float timer;
         float no1 = Vector3.Distance(position, Singleton<ReferanceManager>.Instance.PoliceCar.transform.position);
@@ -875,7 +875,7 @@ public class LevelManager : Singleton<LevelManager>
         else
         {
           
-            timer = (no1 / Singleton<ReferanceManager>.Instance.PoliceCar2.GetComponent<NavMeshAgent>().speed);
+            timer = (no1 / Singleton<ReferanceManager>.Instance.PoliceCar.GetComponent<NavMeshAgent>().speed);
 
         }
         coroutine = startTimer(timer,position,TotalTime);

@@ -85,9 +85,9 @@ public class PlayerDetection : MonoBehaviour
 
     private void OnTriggerStay(Collider other)
     {
-        // Stay fires for any collider, not just the player, and pushes the range toggle time 3
-        // seconds ahead each physics step.
-        if (transform.CompareTag("Wood")) return;
+        // Stay fires for any collider; only the player's pushes the range toggle time 3 seconds
+        // ahead each physics step.
+        if (transform.CompareTag("Wood") || !other.CompareTag("Player")) return;
         if (transform.parent.GetComponent<Charactor>())
         {
            

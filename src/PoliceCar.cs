@@ -48,10 +48,6 @@ public class PoliceCar : MonoBehaviour
     public void FollowPlayer(bool isLocal = false)
     {
         nav = GetComponent<NavMeshAgent>();
-        // Fresh iterators are created on every call because a finished or stopped IEnumerator
-        // cannot be restarted; reusing the old one would resume or do nothing.
-        corotineFollowPlayer = followPlayerDestination();
-        corotineGoToHome = GotoHomePoint();
         isCrimeChecked = false;
         if (isLocal)
         {
@@ -84,6 +80,11 @@ public class PoliceCar : MonoBehaviour
             }
             CanFollowPlayer = true;
             StopCoroutine(corotineGoToHome);
+            // Fresh iterators are created once the running home coroutine is stopped, because a
+            // finished or stopped IEnumerator cannot be restarted; reusing the old one would
+            // resume or do nothing.
+            corotineFollowPlayer = followPlayerDestination();
+            corotineGoToHome = GotoHomePoint();
             StartCoroutine(corotineFollowPlayer);
         }
 

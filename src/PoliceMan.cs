@@ -76,6 +76,7 @@ public class PoliceMan : MonoBehaviour
                     // reordering children breaks this.
                     transform.GetChild(0).GetComponent<BoxCollider>().enabled = false;
                     currentState = CharactorStates.Idel;
+                    checkState();
                 }
             }
             else
@@ -103,9 +104,8 @@ public class PoliceMan : MonoBehaviour
     {
         if (GetComponent<Animator>().enabled == false)
         {
-                // Passes quaternion components x and z as Euler angles; only the Y value of 28
-                // degrees is meaningful here.
-                Singleton<ReferanceManager>.Instance.Spine2.transform.localRotation = Quaternion.Euler(Singleton<ReferanceManager>.Instance.Spine2.transform.localRotation.x, 28, Singleton<ReferanceManager>.Instance.Spine2.transform.localRotation.z);
+                // Keeps the x and z angles and turns the spine to 28 degrees around Y.
+                Singleton<ReferanceManager>.Instance.Spine2.transform.localRotation = Quaternion.Euler(Singleton<ReferanceManager>.Instance.Spine2.transform.localRotation.eulerAngles.x, 28, Singleton<ReferanceManager>.Instance.Spine2.transform.localRotation.eulerAngles.z);
         }
     }
 
@@ -223,9 +223,9 @@ public class PoliceMan : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
 
-        if (other.CompareTag("Player"))
+        if (other.CompareTag("Player") && currentState != CharactorStates.Attacking)
         {
-            // Contact with the player arrests immediately, from any state.
+            // Contact with the player arrests immediately, from any state but an arrest.
             currentState = CharactorStates.Attacking;
             checkState();
             transform.LookAt(new Vector3(player.transform.position.x, transform.position.y, player.transform.position.z));
@@ -249,9 +249,9 @@ public class PoliceMan : MonoBehaviour
     public void PlayerOutFromRange()
     {
         isPlayerInRange = false;
-        // Stay in Attacking while the player is still in view; only when both ranges are clear
-        // does he return to LookUp.
-        if (isPlayerInViewRange == true)
+        // An arrest stays, and so does the chase while the player is still in view; only when
+        // both ranges are clear does he return to LookUp.
+        if (isPlayerInViewRange == true || currentState == CharactorStates.Attacking)
         {
             return;
         }
@@ -265,7 +265,12 @@ public class PoliceMan : MonoBehaviour
     {
         isPlayerInViewRange = true;
 
-        // Unlike PlayerInRange, sight goes straight to an arrest with no chase.
+        // Unlike PlayerInRange, sight goes straight to an arrest with no chase; an arrest is made
+        // once.
+        if (currentState == CharactorStates.Attacking)
+        {
+            return;
+        }
         currentState = CharactorStates.Attacking;
             checkState();
 
@@ -275,7 +280,7 @@ public class PoliceMan : MonoBehaviour
     {
         isPlayerInViewRange = false;
         // Mirrors PlayerOutFromRange: both flags must be false to resume patrol.
-        if (isPlayerInRange == true)
+        if (isPlayerInRange == true || currentState == CharactorStates.Attacking)
         {
             return;
         }

@@ -20,6 +20,7 @@ public class RunBtnManager : MonoBehaviour, IPointerEnterHandler , IPointerExitH
     public void OnPointerExit(PointerEventData eventData)
     {
         Player.GetComponent<FPSRigidBodyWalker>().SetRunBtnValue(false);
+        RunBtn.GetComponent<ControlFreak2.TouchButton>().toggledCur = false;
     }
 
     // Use this for initialization

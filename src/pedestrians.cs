@@ -43,9 +43,8 @@ public class pedestrians : MonoBehaviour
     {
         if (isPause) return;
         if (isDie) return;
-        // Until the next destination time, Update schedules a new Invoke each frame, so several
-        // setDestination calls can be pending at once.
-        if (timeToSetDestination <= Time.time) Invoke("setDestination", Random.Range(0.01f, 2f));
+        // Once the destination time has passed, one setDestination call is scheduled at a time.
+        if (timeToSetDestination <= Time.time && !IsInvoking("setDestination")) Invoke("setDestination", Random.Range(0.01f, 2f));
 
         // With the player in view and holding a crowbar, the walk animation and the agent both run
         // at double speed.
@@ -65,6 +64,8 @@ public class pedestrians : MonoBehaviour
 
     void setDestination()
     {
+        // A call still pending when the agent is paused or the pedestrian dies does nothing.
+        if (!nav.isActiveAndEnabled) return;
         // The next change is timed from straight-line distance over base speed, e.g. 14 units at
         // 3.5 gives 4 seconds, ignoring path length and the crowbar speed-up.
         timeToSetDestination = Time.time + Vector3.Distance(transform.position, WavePointParent.transform.GetChild(currentWavePointNumber).position) / speed;

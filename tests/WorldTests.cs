@@ -37,7 +37,7 @@ public class WorldTests
         using (Game game = new Game())
         {
             Grany grany = game.Get<Grany>("Grany");
-            game.Do("GranyDetection OnTriggerEnter Player", "GranyDetection OnTriggerStay Player", "GranyDetection OnTriggerExit Player");
+            game.Do("GranyDetection OnTriggerEnter Player", "GranyDetection OnTriggerStay Player", "GranyDetection OnTriggerExit Player", "GranyDetection OnTriggerStay HouseDoor");
             Assert.True(grany.isPlayerInView);
             game.Wait(2);
             Assert.Equal(CharactorStates.Chaseing, grany.charactorStates);
@@ -97,6 +97,17 @@ public class WorldTests
     {
         using (Game game = new Game())
         {
+            // She heads for one way point at a time, and for none once dead.
+            NavMeshAgent agent = game.Get<NavMeshAgent>("Pedestrian");
+            int changes = 0;
+            for (int i = 0; i < 60; i++)
+            {
+                Vector3 destination = agent.destination;
+                game.Wait(1f / 30f);
+                changes += destination == agent.destination ? 0 : 1;
+            }
+            Assert.True(changes <= 1);
+
             game.Do("Pedestrian OnCollisionEnter car 20");
             Assert.Equal(0, game.Get<BloodReactivator>("Blood").played);
 
@@ -108,6 +119,9 @@ public class WorldTests
             Assert.False(game.Get<NavMeshAgent>("Pedestrian").enabled);
             Assert.True(game.Get<BoxCollider>("PedestrianModel").enabled);
             Assert.True(game.Get<PoliceCar>("PoliceCar").isPadistarianKilled);
+            Vector3 last = agent.destination;
+            game.Wait(2.1f);
+            Assert.Equal(last, agent.destination);
         }
     }
 
@@ -127,6 +141,16 @@ public class WorldTests
             Assert.Equal(new Vector3(0, 0, 60), game.Get<PoliceCar>("PoliceCar").CrimePos);
             Assert.Equal(15, game.Get<NavMeshAgent>("PoliceCar").speed);
             Assert.Equal(game["Player"].transform.position, game.Get<NavMeshAgent>("PoliceCar").destination);
+
+            // Called back on its way home, the car chases again and no longer heads home.
+            game.Do("PoliceCar StopFollowPlayer");
+            game.Wait(0.5f);
+            game.Do("PoliceCar FollowPlayer false");
+            for (int i = 0; i < 20; i++)
+            {
+                game.Wait(0.1f);
+                Assert.Equal(game["Player"].transform.position, game.Get<NavMeshAgent>("PoliceCar").destination);
+            }
         }
     }
 
@@ -224,6 +248,7 @@ public class WorldTests
             game.Do("PoliceManDetection OnTriggerEnter Player", "PlayerInHouse OnTriggerExit Player");
             PoliceMan officer = game.Get<PoliceMan>("PoliceMan");
             Assert.Equal(CharactorStates.Idel, officer.currentState);
+            Assert.True(game.Get<NavMeshAgent>("PoliceMan").isStopped);
             Assert.False(game.Get<BoxCollider>("PoliceManDetection").enabled);
         }
     }

@@ -318,6 +318,11 @@ namespace UnityEngine
             EngineLoop.invokes.Add(new EngineLoop.PendingInvoke { owner = this, method = methodName, due = Time.now + time });
         }
 
+        public bool IsInvoking(string methodName)
+        {
+            return EngineLoop.invokes.Exists(i => i.owner == this && i.method == methodName);
+        }
+
         public void CancelInvoke(string methodName)
         {
             EngineLoop.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
