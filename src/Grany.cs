@@ -129,9 +129,8 @@ public class Grany : Charactor
             if (charactorStates == CharactorStates.Wondering)
             {
                 // Arrival means being within 2 units of the waypoint.
-                float test = Vector3.Distance(transform.position, target.transform.position);
-                test = test * test;
-                if (test <= 4f)
+                float distance = Vector3.Distance(transform.position, target.transform.position);
+                if (distance <= 2f)
                 {
                     // Reaching a waypoint idles her for 60 seconds before she picks another.
                     timeForIdelState = Time.time + 60;
@@ -147,12 +146,12 @@ public class Grany : Charactor
                 print("LookUp");
                
 
-                float tt = Vector3.Distance(transform.position, Singleton<LevelManager>.Instance.empty.transform.position);
+                float lookUpDistance = Vector3.Distance(transform.position, Singleton<LevelManager>.Instance.empty.transform.position);
 
 
                 // Within 4 units of the look-up spot she gives up, disables detection for 3 to 5
                 // seconds, and idles.
-                if (tt <= 4f)
+                if (lookUpDistance <= 4f)
                 {
                     isLookUpComplete = true;
                     transform.GetChild(0).GetComponent<Collider>().enabled = false;

@@ -864,18 +864,18 @@ public class LevelManager : Singleton<LevelManager>
         // Police travel time is the distance to the nearer car divided by that car's agent speed.
         // For example, 300 units at speed 15 gives 20 s.
         float timer;
-        float no1 = Vector3.Distance(position, Singleton<ReferanceManager>.Instance.PoliceCar.transform.position);
-        float no2 = Vector3.Distance(position, Singleton<ReferanceManager>.Instance.PoliceCar2.transform.position);
-        if (no1 > no2)
+        float distanceToPoliceCar = Vector3.Distance(position, Singleton<ReferanceManager>.Instance.PoliceCar.transform.position);
+        float distanceToPoliceCar2 = Vector3.Distance(position, Singleton<ReferanceManager>.Instance.PoliceCar2.transform.position);
+        if (distanceToPoliceCar > distanceToPoliceCar2)
         {
            
-            timer = (no2 / Singleton<ReferanceManager>.Instance.PoliceCar2.GetComponent<NavMeshAgent>().speed);
+            timer = (distanceToPoliceCar2 / Singleton<ReferanceManager>.Instance.PoliceCar2.GetComponent<NavMeshAgent>().speed);
 
         }
         else
         {
           
-            timer = (no1 / Singleton<ReferanceManager>.Instance.PoliceCar.GetComponent<NavMeshAgent>().speed);
+            timer = (distanceToPoliceCar / Singleton<ReferanceManager>.Instance.PoliceCar.GetComponent<NavMeshAgent>().speed);
 
         }
         coroutine = startTimer(timer,position,TotalTime);

@@ -20,7 +20,7 @@ public class PoliceMan : MonoBehaviour
     private NavMeshAgent nav;
 
     public CharactorStates currentState;
-    float t = 0;
+    float nextDestinationTime = 0;
 
     // Use this for initialization
     void OnEnable()
@@ -59,9 +59,9 @@ public class PoliceMan : MonoBehaviour
             {
                 // Repaths at most once per second, since SetDestination recomputes a path and is
                 // costly to call every frame.
-                if (t <= Time.time)
+                if (nextDestinationTime <= Time.time)
                 {
-                    t = Time.time + 1;
+                    nextDestinationTime = Time.time + 1;
                     SetDestination();
                 }
             }

@@ -213,14 +213,14 @@ public class StealManager : Singleton<StealManager>
     {
         ReferanceManager references = Singleton<ReferanceManager>.Instance;
         LevelManager level = Singleton<LevelManager>.Instance;
-        CarBag[] s = Seats();
+        CarBag[] seats = Seats();
         references.GameSavingPanel.SetActive(true);
         references.saveAndLoad.GetComponent<SaveAndLoadData>().SaveData(itemsInBag, itemsCarBox, itemsCarTrunk, allStoleCash, allSoldItems,
             references.FPSplayer.transform.position, references.newCarok.transform.position, references.newCarok.transform.rotation,
             level.totalMoney, level.IshouseBaught, saveFileName,
-            currentBag, s[0].bagNumber, s[1].bagNumber, s[2].bagNumber, HoldsBag(s[0]), HoldsBag(s[1]), HoldsBag(s[2]), isPlayerHaveBag,
-            s[3].bagNumber, s[4].bagNumber, s[5].bagNumber, HoldsBag(s[3]), HoldsBag(s[4]), HoldsBag(s[5]),
-            HoldsBox(s[0]), HoldsBox(s[1]), HoldsBox(s[2]), HoldsBox(s[3]), HoldsBox(s[4]), HoldsBox(s[5]),
+            currentBag, seats[0].bagNumber, seats[1].bagNumber, seats[2].bagNumber, HoldsBag(seats[0]), HoldsBag(seats[1]), HoldsBag(seats[2]), isPlayerHaveBag,
+            seats[3].bagNumber, seats[4].bagNumber, seats[5].bagNumber, HoldsBag(seats[3]), HoldsBag(seats[4]), HoldsBag(seats[5]),
+            HoldsBox(seats[0]), HoldsBox(seats[1]), HoldsBox(seats[2]), HoldsBox(seats[3]), HoldsBox(seats[4]), HoldsBox(seats[5]),
             references.offroadTruck.transform.position, references.offroadTruck.transform.rotation, isPlayerHoldCarBox, itemsCarTrunk1);
         references.GameSavingPanel.SetActive(false);
         references.GameSavedPanel.SetActive(true);
@@ -233,7 +233,7 @@ public class StealManager : Singleton<StealManager>
     {
         ReferanceManager references = Singleton<ReferanceManager>.Instance;
         SaveAndLoadData saveAndLoad = references.saveAndLoad.GetComponent<SaveAndLoadData>();
-        CarBag[] s = Seats();
+        CarBag[] seats = Seats();
         if (PlayerPrefs.GetInt("version_1") == 1)
         {
             SaveableItems1 data = saveAndLoad.LoadData_1(saveFileName);
@@ -243,12 +243,12 @@ public class StealManager : Singleton<StealManager>
             }
             PutBack(data.itemsInBag0, data.itemsInBag1, data.itemsInBag2, data.itemsCarBox, data.itemsCarTrunk, data.itemsCarTrunk1, data.allStoleCash, data.allSoldItems);
             PutBack(data.playerPosition, data.playerCarPosition, data.playerCarPRotation, data.cash, data.isHouseBaught, data.currentBag, data.isPlayerHaveBag, data.isPlayerHoldCarBox);
-            PutBack(s[0], data.bg1Number, data.isBg0NumberOn, data.isBox0NumberOn);
-            PutBack(s[1], data.bg2Number, data.isBg1NumberOn, data.isBox1NumberOn);
-            PutBack(s[2], data.bg3Number, data.isBg2NumberOn, data.isBox2NumberOn);
-            PutBack(s[3], data.bg4Number, data.isBg3NumberOn, data.isBox3NumberOn);
-            PutBack(s[4], data.bg5Number, data.isBg4NumberOn, data.isBox4NumberOn);
-            PutBack(s[5], data.bg6Number, data.isBg5NumberOn, data.isBox5NumberOn);
+            PutBack(seats[0], data.bg1Number, data.isBg0NumberOn, data.isBox0NumberOn);
+            PutBack(seats[1], data.bg2Number, data.isBg1NumberOn, data.isBox1NumberOn);
+            PutBack(seats[2], data.bg3Number, data.isBg2NumberOn, data.isBox2NumberOn);
+            PutBack(seats[3], data.bg4Number, data.isBg3NumberOn, data.isBox3NumberOn);
+            PutBack(seats[4], data.bg5Number, data.isBg4NumberOn, data.isBox4NumberOn);
+            PutBack(seats[5], data.bg6Number, data.isBg5NumberOn, data.isBox5NumberOn);
             references.offroadTruck.transform.position = data.offroadTruckPosition;
             references.offroadTruck.transform.rotation = data.offroadTruckRotation;
         }
@@ -262,9 +262,9 @@ public class StealManager : Singleton<StealManager>
             PutBack(data.itemsInBag0, data.itemsInBag1, data.itemsInBag2, data.itemsCarBox, data.itemsCarTrunk, new List<string>(), data.allStoleCash, data.allSoldItems);
             PutBack(data.playerPosition, data.playerCarPosition, data.playerCarPRotation, data.cash, data.isHouseBaught, data.currentBag, data.isPlayerHaveBag, false);
             // The older format has no box flags: the box stays where the level put it.
-            PutBack(s[0], data.bg1Number, data.isBg0NumberOn, HoldsBox(s[0]));
-            PutBack(s[1], data.bg2Number, data.isBg1NumberOn, HoldsBox(s[1]));
-            PutBack(s[2], data.bg3Number, data.isBg2NumberOn, HoldsBox(s[2]));
+            PutBack(seats[0], data.bg1Number, data.isBg0NumberOn, HoldsBox(seats[0]));
+            PutBack(seats[1], data.bg2Number, data.isBg1NumberOn, HoldsBox(seats[1]));
+            PutBack(seats[2], data.bg3Number, data.isBg2NumberOn, HoldsBox(seats[2]));
         }
     }
 
@@ -358,13 +358,13 @@ public class StealManager : Singleton<StealManager>
     CarBag[] Seats()
     {
         ReferanceManager references = Singleton<ReferanceManager>.Instance;
-        GameObject[] seats = { references.bag1, references.bag2, references.bag3, references.bag4, references.bag5, references.bag6 };
-        CarBag[] s = new CarBag[seats.Length];
-        for (int i = 0; i < seats.Length; i++)
+        GameObject[] seatObjects = { references.bag1, references.bag2, references.bag3, references.bag4, references.bag5, references.bag6 };
+        CarBag[] seats = new CarBag[seatObjects.Length];
+        for (int i = 0; i < seatObjects.Length; i++)
         {
-            s[i] = seats[i].GetComponent<CarBag>();
+            seats[i] = seatObjects[i].GetComponent<CarBag>();
         }
-        return s;
+        return seats;
     }
 
     static bool HoldsBag(CarBag seat)
